@@ -1,0 +1,549 @@
+using Midas;
+using System;
+using System.Runtime.InteropServices;
+using System.ServiceModel;
+using KactusDiscovery;
+using KNmRardpBD.ServiceReference;
+
+namespace KNmRardpBD
+{
+    [ClassInterface(ClassInterfaceType.AutoDual)]
+    [ComVisible(true)]
+    [Guid("79BC66B8-33EA-49E2-8BB8-82CFF1A5D722")]
+    [ProgId("KNmRardpBD.KNmRardp")]
+    public class KNmRardp : IKNmRardp, IAppServer, IDisposable
+    {
+        string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        IKNmRardpWCF com;
+
+        object g_data_in;
+        object g_data_out;
+        string g_Txterror;
+        string g_valueA;
+        string g_valueB;
+
+        public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
+        {
+            try
+            {
+                object template = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (template == null)
+                {
+                    return DBNull.Value;
+                }
+                return template;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {              
+                this.InicializaServer();
+                object template2 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (template2 == null)
+                {
+                    return DBNull.Value;
+                }
+                return template2;
+            }
+            catch (TimeoutException)
+            {                
+                this.InicializaServer();
+                object template3 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (template3 == null)
+                {
+                    return DBNull.Value;
+                }
+                return template3;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_GetRecords(string ProviderName, int Count, out int RecsOut, int Options, string CommandText, ref object Params, ref object OwnerData)
+        {
+            if (CommandText == null)
+            {
+                CommandText = "";
+            }
+            if (Params is DBNull)
+            {
+                Params = "";
+            }
+            object[] array;
+            if (Params is object[] && !(Params is DBNull))
+            {
+                array = (object[])Params;
+            }
+            else
+            {
+                array = new object[]
+                {
+                    Params
+                };
+            }
+            try
+            {
+                object result = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                Params = "";
+                return result;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {             
+                this.InicializaServer();
+                object result2 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                Params = "";
+                return result2;
+            }
+            catch (TimeoutException)
+            {                
+                this.InicializaServer();
+                object result3 = this.com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref array, ref OwnerData);
+                Params = "";
+                return result3;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.GetType().FullName + ex.Message);
+            }
+        }
+
+        public object AS_DataRequest(string ProviderName, object Data)
+        {
+            object[] array;
+            if (!(Data is DBNull))
+            {
+                array = (object[])Data;
+            }
+            else
+            {
+                array = new object[]
+                {
+                    ""
+                };
+            }
+            try
+            {
+                return this.com.AS_DataRequest(ProviderName, array);
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {                
+                this.InicializaServer();
+                return this.com.AS_DataRequest(ProviderName, array);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + ex2.Message);
+            }
+        }
+
+        public object AS_GetProviderNames()
+        {
+            try
+            {
+                return this.com.AS_GetProviderNames();
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {                
+                this.InicializaServer();
+                return this.com.AS_GetProviderNames();
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + ex2.Message);
+            }
+        }
+
+        public object AS_GetParams(string ProviderName, ref object OwnerData)
+        {
+            try
+            {
+                return this.com.AS_GetParams(ProviderName, ref OwnerData);
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {               
+                this.InicializaServer();
+                return this.com.AS_GetParams(ProviderName, ref OwnerData);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + ex2.Message);
+            }
+        }
+
+        public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
+        {
+            try
+            {
+                return this.com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {                
+                this.InicializaServer();
+                return this.com.AS_RowRequest(ProviderName, Row, RequestType, ref OwnerData);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + ex2.Message);
+            }
+        }
+
+        public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
+        {
+            try
+            {
+                this.com.AS_Execute(ProviderName, CommandText, ref Params, ref OwnerData);
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException ex)
+            {
+                throw new COMException(ex.Message);
+            }
+            catch (TimeoutException ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + this.Message);
+            }
+            catch (Exception ex3)
+            {
+                throw new COMException(ex3.GetType().FullName + ex3.Message);
+            }
+        }
+
+        private void InicializaServer()
+        {          
+            this.Set_Appserver(g_valueA, g_valueB);
+            if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
+            {
+                throw new COMException(g_Txterror);
+            }
+        }
+
+        public void Set_Appserver(string valueA, string valueB)
+        {
+            g_valueA = valueA;
+            g_valueB = valueB;
+            ServiceWrapper<IKNmRardpWCF> rardp = new ServiceWrapper<IKNmRardpWCF>(valueA, valueB);
+            this.com = rardp.Channel;
+        }
+
+        private void OnChannelFaulted(object sender, EventArgs e)
+        {
+        }
+
+        public int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError)
+        {
+            try
+            {
+                this.g_data_in = p_data_in;
+                object[] pDataIN = (object[])p_data_in;
+                object[] array;
+                int result = this.com.ProgramLogin(pDataIN, out array, out p_txtError);
+                p_data_out = array;
+                return result;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                p_data_out = 0;
+                p_txtError = communicationException.Message;
+                return 0;
+            }
+            catch (TimeoutException timeoutException)
+            {
+                p_data_out = 0;
+                p_txtError = timeoutException.Message;
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                throw new COMException(ex.Message);
+            }
+        }
+
+        public int Generic(object pDataIN, out object pDataOUT)
+        {
+            object[] array;
+            if (pDataIN is DBNull)
+            {
+                array = new object[1];
+                array[0] = "";
+            }
+            else
+            {
+                array = (object[])pDataIN;
+            }
+            try
+            {
+                object[] array2;
+                int result = this.com.Generic(array, out array2);
+                pDataOUT = array2;
+                return result;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + ex2.Message);
+            }
+        }
+
+        public DateTime BuscarFechaServidor()
+        {
+            try
+            {
+                return this.com.BuscarFechaServidor();
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + "  " + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public void ActualizarSalidas(string pStCodProg)
+        {
+            try
+            {
+                this.com.ActualizarSalidas(pStCodProg);
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + "  " + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public void BuscarPathProgramaArreglo(object pArrPrograma, string pStParams, string pStTipUsua, string pStCodUsua, out object pDataOUT)
+        {
+            try
+            {
+                object[] pArrPrograma2 = (object[])pArrPrograma;
+                object[] array;
+                this.com.BuscarPathProgramaArreglo(pArrPrograma2, pStParams, pStTipUsua, pStCodUsua, out array);
+                pDataOUT = array;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + "  " + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public int GenerarRMT(object pDataIN)
+        {
+            try
+            {
+                object[] pDataIN2 = (object[])pDataIN;
+                int result = this.com.GenerarRMT(pDataIN2);
+                return result;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + "  " + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public void AsignaEmpresa(object pDataIN)
+        {
+            try
+            {
+                object[] pDataIN2 = (object[])pDataIN;
+                this.com.AsignaEmpresa(pDataIN2);
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + "  " + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
+        {
+            object[] pDataIN2, array;
+            int result;
+            try
+            {
+                pDataIN2 = (object[])pDataIN;
+                result = this.com.EjecutarSQL(pDataIN2, out array, out pStError);
+                pDataOUT = array;
+                return result;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException)
+            {             
+                this.InicializaServer();
+                pDataIN2 = (object[])pDataIN;
+                result = this.com.EjecutarSQL(pDataIN2, out array, out pStError);
+                pDataOUT = array;
+                return result;
+            }
+            catch (TimeoutException)
+            {          
+                this.InicializaServer();
+                pDataIN2 = (object[])pDataIN;
+                result = this.com.EjecutarSQL(pDataIN2, out array, out pStError);
+                pDataOUT = array;
+                return result;
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public int Localizacion(object pDataIn, out object pDataOut, out string pStError)
+        {
+            try
+            {
+                object[] pDataIn2 = (object[])pDataIn;
+                object[] array;
+                int result = this.com.Localizacion(pDataIn2, out array, out pStError);
+                pDataOut = array;
+                return result;
+            }
+            catch (FaultException faultException)
+            {
+                throw new COMException(faultException.Message);
+            }
+            catch (CommunicationException communicationException)
+            {
+                throw new COMException(communicationException.GetType().FullName + "  " + this.Message);
+            }
+            catch (TimeoutException ex)
+            {
+                throw new COMException(ex.GetType().FullName + "  " + this.Message);
+            }
+            catch (Exception ex2)
+            {
+                throw new COMException(ex2.GetType().FullName + "  " + ex2.Message);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (this.com != null)
+            {
+                if (((IClientChannel)this.com).State == CommunicationState.Faulted)
+                {
+                    ((IClientChannel)this.com).Abort();
+                    return;
+                }
+                ((IClientChannel)this.com).Close();
+            }
+        }
+    }
+}
