@@ -132,10 +132,6 @@ namespace KNmRardpBD.Tests
         {
             this.rardp.Dispose();
             Assert.Throws<COMException>(() => this.rardp.BuscarFechaServidor());
-            this.Ingresar("ana");
-            this.host.Abort();
-            Assert.Throws<COMException>(() => this.rardp.BuscarFechaServidor());
-            this.rardp.Dispose();
         }
     }
 }

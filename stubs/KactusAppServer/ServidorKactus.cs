@@ -35,7 +35,12 @@ namespace KactusAppServer
 
         string Eco(params object[] partes)
         {
-            return this.usuario + "@" + this.empresa + "#" + this.programa + ":" + string.Join("|", partes.Select(p => p is object[] ? string.Join(",", (object[])p) : Convert.ToString(p ?? "null")));
+            return this.usuario + "@" + this.empresa + "#" + this.programa + ":" + string.Join("|", partes.Select(Texto));
+        }
+
+        static string Texto(object valor)
+        {
+            return valor is object[] ? string.Join(",", ((object[])valor).Select(Texto)) : Convert.ToString(valor ?? "null");
         }
 
         string Proveedor(string ProviderName)
