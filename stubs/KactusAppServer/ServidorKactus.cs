@@ -28,7 +28,7 @@ namespace KactusAppServer
         public static ServiceHost Abrir(string direccion)
         {
             ServiceHost host = new ServiceHost(typeof(ServidorKactus));
-            host.AddServiceEndpoint(typeof(IKNmRardpWCF), new NetTcpBinding(SecurityMode.None), direccion);
+            host.AddServiceEndpoint(typeof(IKNmRardpWCF), new NetTcpBinding(SecurityMode.Transport), direccion);
             host.Open();
             return host;
         }
