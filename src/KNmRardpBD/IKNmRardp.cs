@@ -9,7 +9,7 @@ namespace KNmRardpBD
     [Guid("5B74ABFA-EB44-406B-8C94-3C8C83B8911E")]
     public interface IKNmRardp
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string servicio);
 
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);

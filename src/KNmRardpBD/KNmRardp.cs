@@ -19,8 +19,8 @@ namespace KNmRardpBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_servidor;
+        string g_servicio;
 
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
@@ -253,18 +253,18 @@ namespace KNmRardpBD
 
         private void InicializaServer()
         {          
-            this.Set_Appserver(g_valueA, g_valueB);
+            this.Set_Appserver(g_servidor, g_servicio);
             if (this.ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new COMException(g_Txterror);
             }
         }
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string servicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
-            ServiceWrapper<IKNmRardpWCF> rardp = new ServiceWrapper<IKNmRardpWCF>(valueA, valueB);
+            g_servidor = servidor;
+            g_servicio = servicio;
+            ServiceWrapper<IKNmRardpWCF> rardp = new ServiceWrapper<IKNmRardpWCF>(servidor, servicio);
             this.com = rardp.Channel;
         }
 

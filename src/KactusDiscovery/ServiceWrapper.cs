@@ -6,10 +6,10 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        // valueA: dirección del servidor de aplicaciones (host[:puerto]); valueB: nombre del servicio
-        public ServiceWrapper(string valueA, string valueB)
+        // servidor: dirección del servidor de aplicaciones (host[:puerto])
+        public ServiceWrapper(string servidor, string servicio)
         {
-            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress("net.tcp://" + servidor + "/" + servicio));
             this.Channel = factory.CreateChannel();
         }
     }
