@@ -26,12 +26,12 @@ namespace KNmRardpBD
         {
             try
             {
-                object template = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (template == null)
+                object result = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result == null)
                 {
                     return DBNull.Value;
                 }
-                return template;
+                return result;
             }
             catch (FaultException faultException)
             {
@@ -40,22 +40,22 @@ namespace KNmRardpBD
             catch (CommunicationException)
             {              
                 this.InicializaServer();
-                object template2 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (template2 == null)
+                object result2 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result2 == null)
                 {
                     return DBNull.Value;
                 }
-                return template2;
+                return result2;
             }
             catch (TimeoutException)
             {                
                 this.InicializaServer();
-                object template3 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (template3 == null)
+                object result3 = this.com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (result3 == null)
                 {
                     return DBNull.Value;
                 }
-                return template3;
+                return result3;
             }
             catch (Exception ex)
             {
