@@ -74,7 +74,7 @@ namespace KNmRardpBD
                 Params = "";
             }
             object[] array;
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
             {
                 array = (object[])Params;
             }
@@ -264,8 +264,7 @@ namespace KNmRardpBD
         {
             g_servidor = servidor;
             g_servicio = servicio;
-            ServiceWrapper<IKNmRardpWCF> rardp = new ServiceWrapper<IKNmRardpWCF>(servidor, servicio);
-            this.com = rardp.Channel;
+            this.com = new ServiceWrapper<IKNmRardpWCF>(servidor, servicio).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
@@ -277,9 +276,8 @@ namespace KNmRardpBD
             try
             {
                 this.g_data_in = p_data_in;
-                object[] pDataIN = (object[])p_data_in;
                 object[] array;
-                int result = this.com.ProgramLogin(pDataIN, out array, out p_txtError);
+                int result = this.com.ProgramLogin((object[])p_data_in, out array, out p_txtError);
                 p_data_out = array;
                 return result;
             }
@@ -394,9 +392,8 @@ namespace KNmRardpBD
         {
             try
             {
-                object[] pArrPrograma2 = (object[])pArrPrograma;
                 object[] array;
-                this.com.BuscarPathProgramaArreglo(pArrPrograma2, pStParams, pStTipUsua, pStCodUsua, out array);
+                this.com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out array);
                 pDataOUT = array;
             }
             catch (FaultException faultException)
@@ -421,9 +418,7 @@ namespace KNmRardpBD
         {
             try
             {
-                object[] pDataIN2 = (object[])pDataIN;
-                int result = this.com.GenerarRMT(pDataIN2);
-                return result;
+                return this.com.GenerarRMT((object[])pDataIN);
             }
             catch (FaultException faultException)
             {
@@ -447,8 +442,7 @@ namespace KNmRardpBD
         {
             try
             {
-                object[] pDataIN2 = (object[])pDataIN;
-                this.com.AsignaEmpresa(pDataIN2);
+                this.com.AsignaEmpresa((object[])pDataIN);
             }
             catch (FaultException faultException)
             {
@@ -470,12 +464,11 @@ namespace KNmRardpBD
 
         public int EjecutarSQL(object pDataIN, out object pDataOUT, out string pStError)
         {
-            object[] pDataIN2, array;
+            object[] array;
             int result;
             try
             {
-                pDataIN2 = (object[])pDataIN;
-                result = this.com.EjecutarSQL(pDataIN2, out array, out pStError);
+                result = this.com.EjecutarSQL((object[])pDataIN, out array, out pStError);
                 pDataOUT = array;
                 return result;
             }
@@ -486,16 +479,14 @@ namespace KNmRardpBD
             catch (CommunicationException)
             {             
                 this.InicializaServer();
-                pDataIN2 = (object[])pDataIN;
-                result = this.com.EjecutarSQL(pDataIN2, out array, out pStError);
+                result = this.com.EjecutarSQL((object[])pDataIN, out array, out pStError);
                 pDataOUT = array;
                 return result;
             }
             catch (TimeoutException)
             {          
                 this.InicializaServer();
-                pDataIN2 = (object[])pDataIN;
-                result = this.com.EjecutarSQL(pDataIN2, out array, out pStError);
+                result = this.com.EjecutarSQL((object[])pDataIN, out array, out pStError);
                 pDataOUT = array;
                 return result;
             }
@@ -509,9 +500,8 @@ namespace KNmRardpBD
         {
             try
             {
-                object[] pDataIn2 = (object[])pDataIn;
                 object[] array;
-                int result = this.com.Localizacion(pDataIn2, out array, out pStError);
+                int result = this.com.Localizacion((object[])pDataIn, out array, out pStError);
                 pDataOut = array;
                 return result;
             }
